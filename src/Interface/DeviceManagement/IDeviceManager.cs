@@ -1,0 +1,9 @@
+namespace PowerSuite.ApplicationBase.Interface.DeviceManagement
+{
+    /// <summary>
+    /// Routes the windows and dialogs of DTMs to their devices.
+    /// </summary>
+    public interface IDeviceManager
+    {
+    }
+}

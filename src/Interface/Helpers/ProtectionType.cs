@@ -1,0 +1,10 @@
+namespace PowerSuite.ApplicationBase.Interface.Helpers
+{
+    /// <summary>
+    /// How a project is protected.
+    /// </summary>
+    public enum ProtectionType
+    {
+        None
+    }
+}

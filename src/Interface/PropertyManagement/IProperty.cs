@@ -1,0 +1,9 @@
+namespace PowerSuite.ApplicationBase.Interface.PropertyManagement
+{
+    /// <summary>
+    /// One property of a property provider.
+    /// </summary>
+    public interface IProperty
+    {
+    }
+}

@@ -1,0 +1,59 @@
+// Stand-in for the composite UI framework used by the module: a small working replacement
+// written from the module's calls.
+using System;
+using System.Collections.Generic;
+
+namespace Microsoft.Practices.CompositeUI
+{
+    /// <summary>
+    /// Objects built with the work item's services injected and kept until removed.
+    /// </summary>
+    public class BuiltObjectCollection
+    {
+        private readonly WorkItem workItem;
+        private readonly List<object> objects = new List<object>();
+
+        internal BuiltObjectCollection(WorkItem workItem)
+        {
+            this.workItem = workItem;
+        }
+
+        /// <summary>Builds a new <typeparamref name="T"/> and keeps it.</summary>
+        public T AddNew<T>()
+        {
+            return (T)AddNew(typeof(T));
+        }
+
+        /// <summary>
+        /// Builds a new <typeparamref name="T"/> and keeps it. The id need not be unique; every
+        /// call keeps a new object.
+        /// </summary>
+        public T AddNew<T>(string id)
+        {
+            return (T)AddNew(typeof(T));
+        }
+
+        /// <summary>Tells whether this very object is kept here.</summary>
+        public bool ContainsObject(object o)
+        {
+            return objects.Exists(x => ReferenceEquals(x, o));
+        }
+
+        /// <summary>Stops keeping the object; does nothing when it is not kept.</summary>
+        public void Remove(object o)
+        {
+            int index = objects.FindIndex(x => ReferenceEquals(x, o));
+            if (index >= 0)
+            {
+                objects.RemoveAt(index);
+            }
+        }
+
+        internal object AddNew(Type type)
+        {
+            object built = Builder.Build(workItem, type);
+            objects.Add(built);
+            return built;
+        }
+    }
+}
