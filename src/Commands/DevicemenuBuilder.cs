@@ -126,6 +126,7 @@ namespace PowerSuite.ApplicationBase.Module.Commands
             // are inserted, and separators are trimmed last, because insertion can leave them at
             // either end.
             menu = new ToolStripMenuItem(Resources.Command_Functions);
+            GenerateTemplateMenu();
             if (functionDefinition == null)
             {
                 return;

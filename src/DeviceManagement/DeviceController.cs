@@ -21,7 +21,7 @@ namespace PowerSuite.ApplicationBase.Module.DeviceManagement
     /// class representing controller for devices
     /// A new object of the controller will be created for each device (DTM instance)
     /// </summary>
-    public class DeviceController : WorkItemController
+    public class DeviceController : WorkItemController, IDevice
     {
         #region Local Members
 

@@ -27,6 +27,18 @@ namespace PowerSuite.ApplicationBase.Module.DeviceManagement
 
         #endregion
 
+        #region IDeviceManager members
+
+        /// <summary>
+        /// Registers the device that shows the windows and dialogs of the DTM with this id.
+        /// </summary>
+        public void RegisterDevice(string dtmID, IDevice device)
+        {
+            devices[dtmID] = device;
+        }
+
+        #endregion
+
         #region IEnvironment members
 
         /// <summary> 

@@ -5,5 +5,6 @@ namespace PowerSuite.ApplicationBase.Interface.DeviceManagement
     /// </summary>
     public interface IDeviceManager
     {
+        void RegisterDevice(string dtmID, IDevice device);
     }
 }
