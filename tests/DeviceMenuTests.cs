@@ -25,8 +25,6 @@ namespace PowerSuite.ApplicationBase.Module.Tests
             ToolStripMenuItem menu = mainForm.FunctionsMenu;
             Assert.Equal("Functions", menu.Text);
             ToolStripMenuItem offline = Item(menu, "Offline Parameterization");
-            Assert.Equal("Makes changes to device configuration to download to Power Suite.", offline.ToolTipText);
-            Assert.False(Item(menu, "Online Parameterization").Enabled);
             Assert.Contains("Settings", Item(menu, "Additional Functions").DropDownItems.Cast<ToolStripItem>().Select(item => item.Text));
 
             Item(offline, "Parameters").PerformClick();

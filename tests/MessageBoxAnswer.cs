@@ -1,28 +1,51 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 
 namespace PowerSuite.ApplicationBase.Module.Tests
 {
     /// <summary>
-    /// Answers the next modal window, as a user would, by clicking its button with the given text.
+    /// Answers the next modal window as a user would. The returned timer stops once it answered.
     /// </summary>
     public static class MessageBoxAnswer
     {
-        public static void Next(string buttonText)
+        /// <summary>
+        /// Clicks the button with this text.
+        /// </summary>
+        public static Timer Next(string buttonText)
+        {
+            return Next(form =>
+            {
+                Button button = form.Controls.Cast<Control>().OfType<Button>()
+                    .FirstOrDefault(b => b.Text.Replace("&", string.Empty) == buttonText);
+                if (button != null)
+                {
+                    button.PerformClick();
+                }
+                return button != null;
+            });
+        }
+
+        /// <summary>
+        /// Hands each modal window to the answer until it returns true.
+        /// </summary>
+        public static Timer Next(Func<Form, bool> answer)
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                Button button = Application.OpenForms.Cast<Form>().Where(form => form.Modal)
-                    .SelectMany(form => form.Controls.Cast<Control>()).OfType<Button>()
-                    .FirstOrDefault(b => b.Text.Replace("&", string.Empty) == buttonText);
-                if (button != null)
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList())
                 {
-                    timer.Dispose();
-                    button.PerformClick();
+                    timer.Stop();
+                    if (answer(form))
+                    {
+                        return;
+                    }
+                    timer.Start();
                 }
             };
             timer.Start();
+            return timer;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -32,6 +33,24 @@ namespace PowerSuite.ApplicationBase.Module.Tests
         public IProjectService Projects { get; private set; }
 
         public string ProjectPath { get; private set; }
+
+        /// <summary>
+        /// The event args of each firing of the topic from now on.
+        /// </summary>
+        public List<EventArgs> Record(string topic)
+        {
+            List<EventArgs> fired = new List<EventArgs>();
+            RootWorkItem.EventTopics[topic].Fired += (sender, e) => fired.Add(e);
+            return fired;
+        }
+
+        /// <summary>
+        /// The value of a device's property as its property provider gives it.
+        /// </summary>
+        public string Property(string deviceId, string property)
+        {
+            return RootWorkItem.Services.Get<IPropertyService>().GetProperty(deviceId, property);
+        }
 
         public DeviceTypeInfo DeviceType(string id)
         {

@@ -127,6 +127,10 @@ namespace StandIn.Devices
                         success = true;
                         break;
                 }
+                if (gui.Reports.Length > 0)
+                {
+                    owner.Events.RaiseError(dtmId, gui.Reports);
+                }
             }
             catch (Exception ex)
             {

@@ -66,6 +66,7 @@ namespace StandIn.Devices
             result.Label = FindLabel(functions, result.FunctionId);
             result.Opens = gui.GetAttribute("opens");
             result.Sizable = gui.GetAttribute("sizable") == "true";
+            result.Reports = gui.GetAttribute("reports");
             switch (result.Opens)
             {
                 case "window":
@@ -157,5 +158,7 @@ namespace StandIn.Devices
         internal DTMDialog.MessageTypeEnum Icon;
         internal DTMDialog.DefaultMessageButtonsEnum DefaultButton;
         internal string AnswerParameter;
+        /// <summary>The error the DTM reports once the function ran, such as "DTM_Disconnect"; empty for none.</summary>
+        internal string Reports;
     }
 }
