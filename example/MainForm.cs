@@ -41,7 +41,7 @@ namespace ExampleHost
             fileMenu.DropDownItems.Add("Save &As...", null, (s, e) => Run(SaveProjectAs));
             fileMenu.DropDownItems.Add("&Close", null, (s, e) => Run(() => projectService.CloseProject(false)));
             ToolStripMenuItem addMenu = new ToolStripMenuItem("&Add");
-            foreach (DeviceTypeInfo deviceType in Catalog)
+            foreach (DeviceTypeInfo deviceType in Catalog.Where(type => type.DTMType != DTMType.GENERIC_DTM))
             {
                 DeviceTypeInfo type = deviceType;
                 addMenu.DropDownItems.Add(type.Name, null, (s, e) => Run(() => AddDevice(type)));
@@ -83,15 +83,18 @@ namespace ExampleHost
         /// </summary>
         public void OpenOrCreate(string path, string deviceTypeId)
         {
-            if (Directory.Exists(path))
+            Run(() =>
             {
-                projectService.OpenProject(path, DataAccessModeEnum.DAM_DATABASE_AND_FILE_READWRITE, null);
-            }
-            else
-            {
-                projectService.CreateProject(path, Catalog.First(type => type.Id == deviceTypeId));
-            }
-            MarkDefaultConnectionPoint();
+                if (Directory.Exists(path))
+                {
+                    projectService.OpenProject(path, DataAccessModeEnum.DAM_DATABASE_AND_FILE_READWRITE, null);
+                }
+                else
+                {
+                    projectService.CreateProject(path, Catalog.First(type => type.Id == deviceTypeId));
+                }
+                MarkDefaultConnectionPoint();
+            });
         }
 
         private void NewProject()

@@ -17,6 +17,7 @@ namespace ExampleHost
             Text = caption;
             ClientSize = new System.Drawing.Size(420, 90);
             FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterParent;
             FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 32 };
             Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
             Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
@@ -34,6 +35,7 @@ namespace ExampleHost
                 Controls.Add(deviceTypeBox);
             }
             Controls.Add(pathBox);
+            ActiveControl = pathBox;
         }
 
         public string ProjectPath
