@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI.SmartParts;
@@ -75,6 +76,10 @@ namespace PowerSuite.ApplicationBase.Module.Tests
             Assert.True(view.IsDisposed);
             drive.ExecuteFunction("3");
             Assert.IsType<ParameterEditor>(workspace.SmartParts.Cast<Control>().Single().Controls[0]);
+
+            // A second device's window opens while the first one is open.
+            host.Projects.AddDevice(host.DeviceType("SoftStarter")).ExecuteFunction("2");
+            Assert.Equal(2, workspace.SmartParts.Count);
 
             // Closed by the DTM, when the devices are closed.
             ((PowerSuite.ApplicationBase.Module.Services.ProjectService)host.Projects).CloseAllDevices(true);
@@ -185,18 +190,32 @@ namespace PowerSuite.ApplicationBase.Module.Tests
 
             using (IDTMProxy proxy = item.OpenDTM())
             {
+                Assert.True(proxy.InvokeFunction("5"));
                 Assert.True(proxy.InvokeFunction("2"));
+
+                // A question is asked with its own buttons, and the answer reaches the DTM.
+                MessageBoxAnswer.Next(form => MessageBoxAnswer.Click(form, "No") || MessageBoxAnswer.Click(form, "OK"));
+                proxy.InvokeFunction("6");
+                Assert.Equal("rmNo", Parameter(proxy, "IdentifyAnswer"));
             }
 
+            // Closing the view shown last asks once, however many views the controller showed.
             IWorkspace layout = Workspace(host, "LayoutWorkspace");
-            DeviceView view = Assert.IsType<DeviceView>(Assert.Single(layout.SmartParts));
+            DeviceView view = Assert.IsType<DeviceView>(layout.SmartParts.Last());
             Assert.Equal("Drive 1", view.Controls.Find("Tag", true)[0].Text);
-            MessageBoxAnswer.Next("Cancel");
-            layout.Close(view);
+            List<Form> prompts = new List<Form>();
+            using (MessageBoxAnswer.Each("Cancel", prompts))
+            {
+                layout.Close(view);
+            }
+            Assert.Single(prompts);
+            Assert.Equal(2, layout.SmartParts.Count);
+            using (MessageBoxAnswer.Each("No", prompts))
+            {
+                layout.Close(view);
+            }
+            Assert.Equal(2, prompts.Count);
             Assert.Single(layout.SmartParts);
-            MessageBoxAnswer.Next("No");
-            layout.Close(view);
-            Assert.Empty(layout.SmartParts);
             host.RootWorkItem.Activate();
             Assert.True(activated);
         }

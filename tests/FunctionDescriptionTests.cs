@@ -118,14 +118,23 @@ namespace PowerSuite.ApplicationBase.Module.Tests
         public void LeadingAndTrailingSeparatorsAreTrimmed()
         {
             string template = "<Main><MenuTemplate><Separator/><StandardMenu appID='fdtObserve'/><Separator/>" +
-                "<SubMenu ID='AdditionalFunctions'><DTMFunctions/></SubMenu><Separator/></MenuTemplate></Main>";
-            ToolStripMenuItem menu = Menu(
-                "<Functions label='Group'><Function><Status separator='true'/></Function>" +
-                "<Function label='A' functionId='1'/><Function><Status separator='true'/></Function></Functions>", template);
+                "<SubMenu ID='AdditionalFunctions'><StandardMenu appID='fdtAdjustSetValue'/><Separator/><DTMFunctions/></SubMenu>" +
+                "<Separator/></MenuTemplate></Main>";
+            ToolStripMenuItem menu;
+            // A failed build shows its error in a message box.
+            using (MessageBoxAnswer.Next("OK"))
+            {
+                menu = Menu(
+                    "<Functions label='Group'><Function><Status separator='true'/></Function>" +
+                    "<Function label='A' functionId='1'/><Function><Status separator='true'/></Function></Functions>", template);
+            }
 
-            Assert.Equal(new[] { "fdtObserve", "-", "Additional Functions" },
-                menu.DropDownItems.Cast<ToolStripItem>().Select(item => item is ToolStripSeparator ? "-" : item.Text));
-            Assert.Equal(new[] { "A" }, Item(menu, "Group").DropDownItems.Cast<ToolStripItem>().Select(item => item.Text));
+            Func<ToolStripMenuItem, IEnumerable<string>> texts = parent =>
+                parent.DropDownItems.Cast<ToolStripItem>().Select(item => item is ToolStripSeparator ? "-" : item.Text);
+            Assert.Equal(new[] { "fdtObserve", "-", "Additional Functions" }, texts(menu));
+            Assert.Equal(new[] { "A" }, texts(Item(menu, "Group")));
+            // An entry of a template submenu that holds a separator gets its status.
+            Assert.Equal(new[] { "fdtAdjustSetValue", "-", "Group" }, texts(Item(menu, "Additional Functions")));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -14,15 +15,37 @@ namespace PowerSuite.ApplicationBase.Module.Tests
         /// </summary>
         public static Timer Next(string buttonText)
         {
+            return Next(form => Click(form, buttonText));
+        }
+
+        /// <summary>
+        /// Clicks the form's button with this text; false when it has none.
+        /// </summary>
+        public static bool Click(Form form, string buttonText)
+        {
+            Button button = form.Controls.Cast<Control>().OfType<Button>()
+                .FirstOrDefault(b => b.Text.Replace("&", string.Empty) == buttonText);
+            if (button != null)
+            {
+                button.PerformClick();
+            }
+            return button != null;
+        }
+
+        /// <summary>
+        /// Clicks the button with this text in every modal window until disposed, and adds each
+        /// window to the list once.
+        /// </summary>
+        public static Timer Each(string buttonText, List<Form> answered)
+        {
             return Next(form =>
             {
-                Button button = form.Controls.Cast<Control>().OfType<Button>()
-                    .FirstOrDefault(b => b.Text.Replace("&", string.Empty) == buttonText);
-                if (button != null)
+                if (!answered.Contains(form))
                 {
-                    button.PerformClick();
+                    answered.Add(form);
                 }
-                return button != null;
+                Click(form, buttonText);
+                return false;
             });
         }
 

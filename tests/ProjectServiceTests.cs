@@ -87,6 +87,8 @@ namespace PowerSuite.ApplicationBase.Module.Tests
             Assert.True(service.CreateProject(host.ProjectPath + "A"));
             Assert.Empty(service.Project.Machine.Devices);
             Assert.False(service.CreateProject(host.ProjectPath + "B"));
+            Assert.False(service.CreateProject(host.ProjectPath + "C", host.DeviceType("MotorDrive")));
+            Assert.True(service.IsDirty);
         }
 
         [Fact]

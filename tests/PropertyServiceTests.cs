@@ -84,6 +84,8 @@ namespace PowerSuite.ApplicationBase.Module.Tests
             // answered 0 without asking.
             Target target = new Target();
             Assert.Equal(8, service.Subscribe("Editor", "Colour", target));
+            Assert.Equal(9, service.Event("FDT", "Colour", "Red"));
+            Assert.Empty(target.Events);
             Assert.Equal(0, service.Subscribe("Editor", "ButtonPressed", target));
         }
 
@@ -96,17 +98,21 @@ namespace PowerSuite.ApplicationBase.Module.Tests
             string drive = host.Projects.ActiveNode.Id;
             Assert.Equal(9, service.NotifyChange("FDT", "Tag", "Pump"));
 
-            // A subscriber context is told rather than the stored target.
+            // A subscriber context is told rather than the stored target; the drive's DTM answers 4
+            // as it has no such parameter.
             Target deviceTarget = new Target();
-            service.Subscribe(drive, "Tag", deviceTarget);
-            Assert.Equal(0, service.NotifyChange("FDT", "Tag", "Pump"));
-            Assert.Equal("Pump", host.Property(drive, "Tag"));
-            Assert.Empty(deviceTarget.Events);
+            service.Subscribe(drive, "ShowArea", deviceTarget);
+            Assert.Equal(4, service.NotifyChange("FDT", "ShowArea", "LayoutWorkspace"));
+            Assert.Equal(new[] { "ShowArea=DeviceWorkSpace" }, deviceTarget.Events);
 
+            // Every subscriber to the property is told.
             Target editor = new Target();
-            service.Subscribe("Editor", "Speed", editor);
-            Assert.Equal(0, service.Event("FDT", "Speed", "50"));
-            Assert.Equal(new[] { "Speed=50" }, editor.Events);
+            Target second = new Target();
+            service.Subscribe("Editor", "ShowArea", editor);
+            service.Subscribe("Second", "ShowArea", second);
+            Assert.Equal(0, service.Event("FDT", "ShowArea", "LayoutWorkspace"));
+            Assert.Equal("ShowArea=LayoutWorkspace", editor.Events.Last());
+            Assert.Equal("ShowArea=LayoutWorkspace", second.Events.Last());
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -75,7 +76,7 @@ namespace PowerSuite.ApplicationBase.Module.Commands
             xmlDoc.LoadXml(xmlTemplate);
 
             // Only a ProjectService is used. With any other implementation proj and validator stay
-            // null, and clicks end in the swallowed exception in Item_Click.
+            // null, and clicks end in the exception that Item_Click shows.
             proj = projectservice as ProjectService;
             if (proj != null)
             {
@@ -106,15 +107,16 @@ namespace PowerSuite.ApplicationBase.Module.Commands
         {
             DTMMenuItem4CET item = (DTMMenuItem4CET)sender;
             // Only items with a descriptor and a non-empty FunctionID dispatch; template
-            // placeholders have no Tag. Errors from DisplayFunction are discarded.
+            // placeholders have no Tag. Errors from DisplayFunction are shown in a message box.
             if (item.Tag != null && !string.IsNullOrEmpty(item.FunctionID))
             {
                 try
                 {
                     proj.DisplayFunction(dtmType, item.FunctionID);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
@@ -395,7 +397,7 @@ namespace PowerSuite.ApplicationBase.Module.Commands
                     {
                         if (child.GetType() != typeof(XmlElement))
                         {
-                            return;
+                            continue;
                         }
                         XmlElement elm = child as XmlElement;
                         InsertTemplateElement(elm, item);
@@ -439,9 +441,9 @@ namespace PowerSuite.ApplicationBase.Module.Commands
                     //if we have a template submenu we don't want to set the function status, if it is an entry of it!
                     {
                         // The item's own Enabled is already set above, so it counts in this OR.
-                        // The submenu stays enabled while any entry is.
+                        // The submenu stays enabled while any entry is; separators do not count.
                         bool sumStatus = false;
-                        foreach (ToolStripMenuItem subItem in owner.DropDownItems)
+                        foreach (ToolStripMenuItem subItem in owner.DropDownItems.OfType<ToolStripMenuItem>())
                         {
                             sumStatus |= subItem.Enabled;
                         }
@@ -451,11 +453,15 @@ namespace PowerSuite.ApplicationBase.Module.Commands
             }
             item.Visible = !status.Hidden;
             // The icon is loaded only if the file exists. A load failure keeps the previous image.
+            // The item gets a copy, so the file is not kept open.
             if (icon != null && File.Exists(icon.IconPath))
             {
                 try
                 {
-                    item.Image = Image.FromFile(icon.IconPath);
+                    using (Image image = Image.FromFile(icon.IconPath))
+                    {
+                        item.Image = new Bitmap(image);
+                    }
                 }
                 catch (Exception)
                 {

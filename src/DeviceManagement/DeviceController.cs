@@ -79,8 +79,9 @@ namespace PowerSuite.ApplicationBase.Module.DeviceManagement
 
             SmartPartInfo sInfo = new SmartPartInfo(caption, caption);
             workspace.Show(deviceView, sInfo);
-            // The handler is attached to the shared LayoutWorkspace. It fires for every smart part
-            // closing there and uses activeView to pick which one prompts.
+            // The handler is attached once to the shared LayoutWorkspace. It fires for every smart
+            // part closing there and uses activeView to pick which one prompts.
+            workspace.SmartPartClosing -= new EventHandler<WorkspaceCancelEventArgs>(WorkspaceSmartPartClosing);
             workspace.SmartPartClosing += new EventHandler<WorkspaceCancelEventArgs>(WorkspaceSmartPartClosing);
 
             // This replaces the previously tracked view, so earlier views from this controller
@@ -115,6 +116,7 @@ namespace PowerSuite.ApplicationBase.Module.DeviceManagement
 
             SmartPartInfo sInfo = new SmartPartInfo(caption, caption);
             workspace.Show(deviceView, sInfo);
+            workspace.SmartPartClosing -= new EventHandler<WorkspaceCancelEventArgs>(WorkspaceSmartPartClosing);
             workspace.SmartPartClosing += new EventHandler<WorkspaceCancelEventArgs>(WorkspaceSmartPartClosing);
 
             activeView = deviceView;
@@ -166,6 +168,11 @@ namespace PowerSuite.ApplicationBase.Module.DeviceManagement
                     break;
                 case DialogResult.Yes:
                     break;
+            }
+            // Once the view closes, the workspace no longer keeps this controller.
+            if (!e.Cancel)
+            {
+                ((IWorkspace)sender).SmartPartClosing -= WorkspaceSmartPartClosing;
             }
         }
 

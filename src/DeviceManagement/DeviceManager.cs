@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using PowerSuite.ApplicationBase.Interface.ProjectManagement;
 using PowerSuite.ApplicationBase.Interface.Services;
 using Microsoft.Practices.CompositeUI;
+using PowerSuite.ApplicationBase.Module.FDT;
 
 
 namespace PowerSuite.ApplicationBase.Module.DeviceManagement
@@ -191,10 +192,28 @@ namespace PowerSuite.ApplicationBase.Module.DeviceManagement
         /// <returns> value indicates the result </returns>
         DTMDialog.ResultMessageEnum IEnvironmentGui.ShowDialog(string dtmID, string text, string caption, DTMDialog.MessageButtonsEnum buttons, DTMDialog.MessageTypeEnum icon, DTMDialog.DefaultMessageButtonsEnum defaultButton, string helpFile, string helpContext)
         {
-            // Only text and caption are passed, so the box has a single OK button and no icon.
-            MessageBox.Show(text,caption);
-            // rmOk is returned once the box closes, whatever button set was requested.
-            return DTMDialog.ResultMessageEnum.rmOk;
+            // The box offers the requested buttons, icon and default button, and the pressed button
+            // is returned.
+            MessageInformation message = MessageTranslator.GetTranslatedMessage(text, buttons, icon, defaultButton);
+            switch (MessageBox.Show(message.Message, caption, message.Buttons, message.Icon, message.DefaultButton))
+            {
+                case DialogResult.Abort:
+                    return DTMDialog.ResultMessageEnum.rmAbort;
+                case DialogResult.Cancel:
+                    return DTMDialog.ResultMessageEnum.rmCancel;
+                case DialogResult.Ignore:
+                    return DTMDialog.ResultMessageEnum.rmIgnore;
+                case DialogResult.No:
+                    return DTMDialog.ResultMessageEnum.rmNo;
+                case DialogResult.OK:
+                    return DTMDialog.ResultMessageEnum.rmOk;
+                case DialogResult.Retry:
+                    return DTMDialog.ResultMessageEnum.rmRetry;
+                case DialogResult.Yes:
+                    return DTMDialog.ResultMessageEnum.rmYes;
+                default:
+                    return DTMDialog.ResultMessageEnum.rmNone;
+            }
         }
 
         #endregion

@@ -118,6 +118,10 @@ namespace PowerSuite.ApplicationBase.Module.DeviceManagement
             // With the callback cleared, a later CloseView does nothing.
             closeCallBack = null;
             View = null;
+            if (workSpace != null)
+            {
+                workSpace.SmartPartClosing -= workSpacewks_SmartPartClosing;
+            }
         }
 
         public void Resize(int length, int width)

@@ -174,8 +174,8 @@ namespace PowerSuite.ApplicationBase.Module.FDT
             // SmartPartInfo takes the title first and the description second. The caption becomes
             // the title and the DTM id the description.
             SmartPartInfo spi = new SmartPartInfo(caption, dtmID);
-            // Every call creates a new DeviceView under the same id "DTMDeviceView".
-            DeviceView deviceView = this.WorkItem.SmartParts.AddNew<DeviceView>("DTMDeviceView");
+            // Every call creates a new DeviceView under its own id starting with "DTMDeviceView".
+            DeviceView deviceView = this.WorkItem.SmartParts.AddNew<DeviceView>(Helper.GenerateUniqueId("DTMDeviceView"));
             workspace.Show(deviceView, spi);
                 
             // The close callback and the workspace reach the presenter only after Show, so they

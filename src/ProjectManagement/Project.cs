@@ -109,7 +109,8 @@ namespace PowerSuite.ApplicationBase.Module.ProjectManagement
 
         /// <summary>
         /// Only dtmTypeDeviceType is accepted. Besides being added to the container, the new item
-        /// is also placed in the topology.
+        /// is also placed in the topology. Returns null when there is no container project or
+        /// AddDTM returns null.
         /// </summary>
         public IConnectionPoint AddConnectionPoint(DeviceTypeInfo deviceTypeInfo)
         {
@@ -124,9 +125,13 @@ namespace PowerSuite.ApplicationBase.Module.ProjectManagement
             {
                 DTMDeviceTypeInfo dtmDeviceTypeInfo = new DTMDeviceTypeInfo(deviceTypeInfo);              
                 IDTMListItem dtmListItem = projectInternal.DTMs.AddDTM(dtmDeviceTypeInfo);                
-                projectInternal.Topology.AddDTM(dtmListItem.DTMID, null, null, true);                
-                connectionPoint = new GenericConnectionPoint(dtmListItem);
-                this.machine.ConnectionPoints.Add(connectionPoint);
+
+                if (dtmListItem != null)
+                {
+                    projectInternal.Topology.AddDTM(dtmListItem.DTMID, null, null, true);                
+                    connectionPoint = new GenericConnectionPoint(dtmListItem);
+                    this.machine.ConnectionPoints.Add(connectionPoint);
+                }
             }
 
             return connectionPoint;

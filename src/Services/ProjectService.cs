@@ -280,8 +280,9 @@ namespace PowerSuite.ApplicationBase.Module.Services
                 IsDirty = true;
                 isTransient = true;
             }
-            else
+            else if (project == null)
             {
+                // An open project keeps its dirty flag.
                 IsDirty = false;
             }
             return retVal;
@@ -336,12 +337,16 @@ namespace PowerSuite.ApplicationBase.Module.Services
                             // reported through the handler attached above.
                             if (listItem.DTMDeviceTypeInfo.DTMType == DTMType.GENERIC_DTM)
                             {
+                                if (proxy != null)
+                                {
+                                    proxy.Dispose();
+                                }
                                 proxy = listItem.OpenDTM();
                             }
                         }
                     }
                 }
-                catch (DTMException ex)
+                catch (Exception ex)
                 {
                     Trace.WriteLine(ex.Message);
                     //Error while opening the project. Requesting to dispose the project
@@ -475,6 +480,11 @@ namespace PowerSuite.ApplicationBase.Module.Services
             events.InvokeProjectClosing(new ProjectEventArgs());
             //unregister all events.
             UnRegisterEvents();
+            // The property provider proxies that AssignContext added leave the work item.
+            foreach (ILogicalDevice device in project.Machine.Devices)
+            {
+                workItem.Items.Remove(device.GetPropertyProvider());
+            }
             //request to close the IProject
             project.CloseProject(forced);
             //set the project object to null
@@ -649,8 +659,8 @@ namespace PowerSuite.ApplicationBase.Module.Services
         }
 
         /// <summary>
-        /// Each call adds a new DevicePropertyProviderProxy to the work item. Calling it twice for
-        /// one device adds a second proxy.
+        /// Each call adds a new DevicePropertyProviderProxy to the work item, until CloseProject
+        /// removes it. Calling it twice for one device adds a second proxy.
         /// </summary>
         public void AssignContext(ILogicalDevice device)
         {
@@ -955,8 +965,13 @@ namespace PowerSuite.ApplicationBase.Module.Services
             if (message.Equals("DTM_Disconnect"))
             {
                 // Disconnects the default connection point of the active project, which is the
-                // shadow project while in transient mode. No DeviceError is raised in this case.
-                DefaultConnectionPoint.DisConnect(true);
+                // shadow project while in transient mode, if it has one. No DeviceError is raised
+                // in this case.
+                IConnectionPoint defaultConnectionPoint = DefaultConnectionPoint;
+                if (defaultConnectionPoint != null)
+                {
+                    defaultConnectionPoint.DisConnect(true);
+                }
                 return;
             }
             // Errors are forwarded as progress arguments with progress 0.

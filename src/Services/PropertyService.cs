@@ -63,13 +63,14 @@ namespace PowerSuite.ApplicationBase.Module.Services
                     return 0;
                 }
             }
-            // A missing publisher context or a refused Subscribe returns 8, but the entry added
-            // above stays, so a retry with the same triple also gets 8.
+            // A missing publisher context or a refused Subscribe returns 8 and drops the entry
+            // added above, so a retry with the same triple asks the publisher again.
             IContext publisher = this.contextService.GetContext(publisherDomain);
             if ((publisher != null) && publisher.GetPropertyProvider().Subscribe(propertyName))
             {
                 return 0;
             }
+            this.subscriptions.Remove(key);
             return 8;
         }
 
@@ -142,10 +143,11 @@ namespace PowerSuite.ApplicationBase.Module.Services
 
         public int NotifyChange(string publisherDomain, string propertyName, string value)
         {
-            // Only the first match that has a subscriber context or a target is notified. Its
-            // result is returned at once, so any later subscriber to the same property is not
-            // reached.
-            foreach (PropertySubsciptionInfo item in this.subscriptions.Values)
+            // Every match that has a subscriber context or a target is notified. The result of
+            // the last one notified is returned. A copy is walked, since a notified subscriber may
+            // register or unregister in turn.
+            int result = 9;
+            foreach (PropertySubsciptionInfo item in new List<PropertySubsciptionInfo>(this.subscriptions.Values))
             {
                 if ((item.PropertyID == propertyName) && (item.Publisher == publisherDomain))
                 {
@@ -154,16 +156,16 @@ namespace PowerSuite.ApplicationBase.Module.Services
                     context = this.contextService.GetContext(item.Subscriber);
                     if (context != null)
                     {
-                        return context.GetPropertyProvider().NotifyChange(publisherDomain, propertyName, value); ;
+                        result = context.GetPropertyProvider().NotifyChange(publisherDomain, propertyName, value); ;
                     }
                     else if (item.Target != null)
                     {
-                        return item.Target.Event("FDT", propertyName, value);
+                        result = item.Target.Event("FDT", propertyName, value);
                     }
                 }
             }
-            // Reached when no subscription matched, or no match had a context or a target.
-            return 9;
+            // 9 when no subscription matched, or no match had a context or a target.
+            return result;
         }
 
         #endregion

@@ -12,6 +12,7 @@ namespace Microsoft.Practices.CompositeUI
     {
         private readonly WorkItem workItem;
         private readonly List<object> objects = new List<object>();
+        private readonly Dictionary<string, object> objectsById = new Dictionary<string, object>();
 
         internal BuiltObjectCollection(WorkItem workItem)
         {
@@ -25,12 +26,18 @@ namespace Microsoft.Practices.CompositeUI
         }
 
         /// <summary>
-        /// Builds a new <typeparamref name="T"/> and keeps it. The id need not be unique; every
-        /// call keeps a new object.
+        /// Builds a new <typeparamref name="T"/> and keeps it under the id. An id that an object
+        /// kept here already has is refused with ArgumentException.
         /// </summary>
         public T AddNew<T>(string id)
         {
-            return (T)AddNew(typeof(T));
+            if (objectsById.ContainsKey(id))
+            {
+                throw new ArgumentException("An object with the id " + id + " is already kept.", "id");
+            }
+            T built = (T)AddNew(typeof(T));
+            objectsById.Add(id, built);
+            return built;
         }
 
         /// <summary>Tells whether this very object is kept here.</summary>
@@ -46,6 +53,13 @@ namespace Microsoft.Practices.CompositeUI
             if (index >= 0)
             {
                 objects.RemoveAt(index);
+            }
+            foreach (KeyValuePair<string, object> entry in new List<KeyValuePair<string, object>>(objectsById))
+            {
+                if (ReferenceEquals(entry.Value, o))
+                {
+                    objectsById.Remove(entry.Key);
+                }
             }
         }
 
