@@ -32,7 +32,7 @@ namespace PowerSuite.ApplicationBase.Module.Services
     {
         #region Class Data Members
 
-        bool isTransient;
+        bool isNew;
         bool isDirty;
         bool busy;
         OperationContext operationContext;
@@ -104,7 +104,7 @@ namespace PowerSuite.ApplicationBase.Module.Services
             CreateShadowProject(); //prepares the callback for the devices to load their shadows
             // The fields are set directly, not through IsDirty, so no ProjectDirty or ProjectClean
             // event is raised during construction.
-            isTransient = false;
+            isNew = false;
             isDirty = false;
         }
 
@@ -218,8 +218,8 @@ namespace PowerSuite.ApplicationBase.Module.Services
             }
             events.InvokeProjectCreated(new ProjectEventArgs(project.Name));
             IsDirty = true;
-            // isTransient backs IsNew, so a created project counts as new until its first save.
-            isTransient = true;
+            // A created project counts as new until its first save.
+            isNew = true;
             this.storageService.VisitToUpdate(project);
             RegisterEvents();
             return true;
@@ -278,7 +278,7 @@ namespace PowerSuite.ApplicationBase.Module.Services
                 // Only this overload fires the global ProjectActive topic.
                 WorkItem.EventTopics["ProjectActive"].Fire(this, null, WorkItem, PublicationScope.Global);
                 IsDirty = true;
-                isTransient = true;
+                isNew = true;
             }
             else if (project == null)
             {
@@ -491,8 +491,8 @@ namespace PowerSuite.ApplicationBase.Module.Services
             project = null;
             // Set Active node to null.
             ActiveNode = null;
-            //set the _ project transient flag to false
-            isTransient = false;
+            //set the new project flag to false
+            isNew = false;
             //set the dirty flag to false.
             IsDirty = false;
             //switch to transient mode.
@@ -537,7 +537,7 @@ namespace PowerSuite.ApplicationBase.Module.Services
             events.InvokeProjectSaved(new ProjectEventArgs(project.Name));
             IsDirty = false;
             // After the first save, IsNew becomes false.
-            isTransient = false;
+            isNew = false;
             return true;
         }
 
@@ -547,8 +547,8 @@ namespace PowerSuite.ApplicationBase.Module.Services
         /// <value><c>true</c> if this instance is new _ project; otherwise, <c>false</c>.</value>
         public bool IsNew
         {
-            get { return isTransient; }
-            set { isTransient = value; }
+            get { return isNew; }
+            set { isNew = value; }
         }
 
         /// <summary>
@@ -919,11 +919,11 @@ namespace PowerSuite.ApplicationBase.Module.Services
         /// A single field shared by all DTMs. The state attached to a download result is whichever
         /// DTM last reported a state change.
         /// </summary>
-        private DTMStateEnum dtmStateEnum;
+        private DTMStateEnum lastDTMState;
 
         private void OnDTMStateChanged(object sender, string dtmID, DTMStateEnum dtmState, CommunicationError error)
         {
-            dtmStateEnum = dtmState;
+            lastDTMState = dtmState;
             // State changes are always reported with success set to true, whatever the
             // communication error.
             events.InvokeDeviceStateChanged(new DeviceEventArgs(dtmID,true ,dtmState));
@@ -944,7 +944,7 @@ namespace PowerSuite.ApplicationBase.Module.Services
 
         private void OnDTMDownloadFinished(object sender, string dtmID, bool success)
         {
-            DeviceEventArgs args = new DeviceEventArgs(dtmID, success, dtmStateEnum);
+            DeviceEventArgs args = new DeviceEventArgs(dtmID, success, lastDTMState);
             events.InvokeDeviceDownloadFinished(args);
         }
 
