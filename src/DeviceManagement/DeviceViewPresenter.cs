@@ -54,7 +54,7 @@ namespace PowerSuite.ApplicationBase.Module.DeviceManagement
             set
             {
                 workSpace = value;
-                workSpace.SmartPartClosing += new EventHandler<Microsoft.Practices.CompositeUI.SmartParts.WorkspaceCancelEventArgs>(workSpacewks_SmartPartClosing);
+                workSpace.SmartPartClosing += new EventHandler<Microsoft.Practices.CompositeUI.SmartParts.WorkspaceCancelEventArgs>(workSpace_SmartPartClosing);
             }
         }
 
@@ -63,7 +63,7 @@ namespace PowerSuite.ApplicationBase.Module.DeviceManagement
             set { closeCallBack = value; }
         }
 
-        private void workSpacewks_SmartPartClosing(object sender, Microsoft.Practices.CompositeUI.SmartParts.WorkspaceCancelEventArgs e)
+        private void workSpace_SmartPartClosing(object sender, Microsoft.Practices.CompositeUI.SmartParts.WorkspaceCancelEventArgs e)
         {
             //The DeviceControlDock must close the dockable ReanControl
             WorkItem.EventTopics["DeviceControlRemoved"].Fire(null, EventArgs.Empty, WorkItem, PublicationScope.Global);
@@ -120,7 +120,7 @@ namespace PowerSuite.ApplicationBase.Module.DeviceManagement
             View = null;
             if (workSpace != null)
             {
-                workSpace.SmartPartClosing -= workSpacewks_SmartPartClosing;
+                workSpace.SmartPartClosing -= workSpace_SmartPartClosing;
             }
         }
 
