@@ -65,7 +65,7 @@ namespace PowerSuite.ApplicationBase.Module.Commands
             get { return menu; }
         }
 
-        public DevicemenuBuilder(string DTMType, string functions, IProjectService projectservice)
+        public DevicemenuBuilder(string dtmType, string functions, IProjectService projectservice)
         {
             xmlTemplate = functions;
             xmlDoc = new XmlDocument();
@@ -82,7 +82,7 @@ namespace PowerSuite.ApplicationBase.Module.Commands
             {
                 validator = new FDTValidator(proj.SchemaPath, false);
             }
-            dtmType = DTMType;
+            this.dtmType = dtmType;
         }
 
         /// <summary>
@@ -253,8 +253,8 @@ namespace PowerSuite.ApplicationBase.Module.Commands
                 }
             }
 
-            XmlNode node2 = mainNode.SelectSingleNode("MenuTemplate");
-            foreach (XmlNode child in node2.ChildNodes)
+            XmlNode menuTemplateNode = mainNode.SelectSingleNode("MenuTemplate");
+            foreach (XmlNode child in menuTemplateNode.ChildNodes)
             {
                 if (child.GetType() != typeof(XmlElement))
                 {
@@ -359,12 +359,6 @@ namespace PowerSuite.ApplicationBase.Module.Commands
             }
             else if (tag == separator)
             {
-                string id = string.Empty;
-                XmlAttribute idAttr = xmlElm.GetAttributeNode("appID");
-                if (idAttr != null)
-                {
-                    id = idAttr.Value;
-                }
                 menuItem.DropDownItems.Add(new ToolStripSeparator());
             }
             else if (tag == subMenu)
