@@ -105,16 +105,16 @@ namespace PowerSuite.ApplicationBase.Module.Services
                  // not dirty.
                  if (activeX!=null)
                  {
-                     string p;
-                     activeX.GetProperty("Dirty", out p);
+                     string dirtyXml;
+                     activeX.GetProperty("Dirty", out dirtyXml);
 
                      // Expects XML such as <Dirty value="true"/>. A missing element or attribute
                      // counts as "false"; other attribute text makes bool.Parse throw, and
                      // malformed XML makes LoadXml throw.
-                     if (!string.IsNullOrEmpty(p))
+                     if (!string.IsNullOrEmpty(dirtyXml))
                      {
                          XmlDocument xDoc = new XmlDocument();
-                         xDoc.LoadXml(p);
+                         xDoc.LoadXml(dirtyXml);
                          XmlNode xNode = xDoc.SelectSingleNode("Dirty");
                          return bool.Parse(xNode != null && xNode.Attributes["value"] != null ? xNode.Attributes["value"].Value : "false");
                      }
@@ -152,11 +152,10 @@ namespace PowerSuite.ApplicationBase.Module.Services
                 if ((item.PropertyID == propertyName) && (item.Publisher == publisherDomain))
                 {
                     // A subscriber context takes precedence over a stored device-tool target.
-                    IContext context = null;
-                    context = this.contextService.GetContext(item.Subscriber);
+                    IContext context = this.contextService.GetContext(item.Subscriber);
                     if (context != null)
                     {
-                        result = context.GetPropertyProvider().NotifyChange(publisherDomain, propertyName, value); ;
+                        result = context.GetPropertyProvider().NotifyChange(publisherDomain, propertyName, value);
                     }
                     else if (item.Target != null)
                     {
@@ -175,9 +174,9 @@ namespace PowerSuite.ApplicationBase.Module.Services
         /// Parts that contain '#' can collide. For example, ("a#b","c","d") and ("a","b#c","d")
         /// both give "a#b#c#d".
         /// </summary>
-        private static string GetKey(string a, string b, string c)
+        private static string GetKey(string subscriberDomain, string publisherDomain, string propertyName)
         {
-            return ((a + "#") + b + "#" + c);
+            return subscriberDomain + "#" + publisherDomain + "#" + propertyName;
         }
         #endregion
 
@@ -196,7 +195,6 @@ namespace PowerSuite.ApplicationBase.Module.Services
             out ICetFrameActiveXPresenter callback)
         {
 
-            callback = null;
             ActiveXID = "FDT";
             callback = this;
             this.activeX = ActiveX;
