@@ -325,9 +325,8 @@ namespace PowerSuite.ApplicationBase.Module.FDT
                     throw new Exception("Unexpected value for default button in dialog");
             }
 
-            DialogResult result = DialogResult.Cancel;
             // The box is shown through the injected message box service.
-            result = MessageService.Show(text, caption, messageButtons, msgBoxIcon, defButton);
+            DialogResult result = MessageService.Show(text, caption, messageButtons, msgBoxIcon, defButton);
 
             // All eight DialogResult values are mapped, so the default branch is reached only by a
             // value outside the enum. None maps to rmNone and is not treated as a cancel.

@@ -31,11 +31,8 @@ namespace PowerSuite.ApplicationBase.Module.ProjectManagement
         /// </summary>
         public override IPropertyProvider GetPropertyProvider()
         {
-            // As-cast, so the result is null rather than an exception when GetImplementationProxy
-            // does not yield a provider.
-            IPropertyProvider propertyProxy = this.GetImplementationProxy<IPropertyProvider>()
-                as IPropertyProvider;
-            return propertyProxy;
+            // Null when no property provider is registered.
+            return this.GetImplementationProxy<IPropertyProvider>();
         }
         #endregion //AddInterface(s)Override
     }
